@@ -1,0 +1,124 @@
+using System;
+using System.Linq;
+using System.Text;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using System.Net;
+using System.Net.Http;
+
+namespace MySchoolApp
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Profile : ContentPage
+    {
+        HttpClient client;
+
+        public Profile(String idNo)
+        {
+            InitializeComponent();
+
+            String url = "http://api.schoolservice.example/api/SELLEVOCylenex/GetStudentInformation/" + idNo;
+            client = new HttpClient();
+            client.BaseAddress = new Uri(url);
+            client.MaxResponseContentBufferSize = 256000;
+
+            Get(url);
+        }
+
+        // Get reques.
+        public async void Get(String uri)
+        {
+            try
+            {
+                HttpResponseMessage response = await client.GetAsync(uri);
+                response.EnsureSuccessStatusCode();
+
+                byte[] dta = response.Content.ReadAsByteArrayAsync().Result;
+                String result = System.Text.Encoding.UTF8.GetString(dta);
+
+                result = result.Substring(1);
+                result = result.Substring(0, result.Length - 5);
+
+                String[] delim1 = { "-!!-" };
+                String[] wa = result.Split(delim1, StringSplitOptions.None);
+                String Msg = "";
+
+                try
+                {
+                    Msg += "<tr>";
+                    Msg += "<td style='text-align:center;'>";
+                    Msg += "<img style='border-radius:50%;' src='http://www.schoolsite.example/students/"+WebUtility.HtmlEncode(wa[0].Trim())+".jpg' />";
+                    Msg += "</td>";
+                    Msg += "</tr>";
+                    Msg += "<tr>";
+                    Msg += "<td>";
+                    Msg += "Id No: "+WebUtility.HtmlEncode(wa[0]);
+                    Msg += "</td>";
+                    Msg += "</tr>";
+                    Msg += "<tr>";
+                    Msg += "<td>";
+                    Msg += "Name: " + WebUtility.HtmlEncode(wa[1]);
+                    Msg += "</td>";
+                    Msg += "</tr>";
+                    Msg += "<tr>";
+                    Msg += "<td>";
+                    Msg += "Class: " + WebUtility.HtmlEncode(wa[2]);
+                    Msg += "</td>";
+                    Msg += "</tr>";
+                    Msg += "<tr>";
+                    Msg += "<td>";
+                    Msg += "Father: " + WebUtility.HtmlEncode(wa[3]);
+                    Msg += "</td>";
+                    Msg += "</tr>";
+                    Msg += "<tr>";
+                    Msg += "<td>";
+                    Msg += "Mother: " + WebUtility.HtmlEncode(wa[6]);
+                    Msg += "</td>";
+                    Msg += "</tr>";
+                    Msg += "<tr>";
+                    Msg += "<td>";
+                    Msg += "Address: " + WebUtility.HtmlEncode(wa[4]);
+                    Msg += "</td>";
+                    Msg += "</tr>";
+                    Msg += "<tr>";
+                    Msg += "<td>";
+                    Msg += "Date of Birth: "+DateTime.Parse(wa[7]).ToString("dd-MMM-yyyy");
+                    Msg += "</td>";
+                    Msg += "</tr>";
+                    Msg += "<tr>";
+                    Msg += "<td>";
+                    Msg += "Contact No: " + WebUtility.HtmlEncode(wa[5]);
+                    Msg += "</td>";
+                    Msg += "</tr>";
+                }
+                catch (Exception Ex)
+                {
+
+                }
+
+                var webView = new WebView();
+                HtmlWebViewSource htmlSource = new HtmlWebViewSource();
+
+                StringBuilder html = new StringBuilder("");
+                html.Append("<html><body style='background-color:white;'><table>");
+
+                html.Append("<table width='100%' height='20%' Border='1px solid white'>");
+                html.Append("<tr>");
+                html.Append("<td style='background-color:#cb1433; color:white; font-weight:bold; text-align:center; padding-top:5px; padding-bottom:5px;'>Profile</td>");
+                html.Append("</tr>");
+                html.Append(Msg);
+                html.Append("</table>");
+
+
+                html.Append("</body></html>");
+
+                htmlSource.Html = html.ToString();
+                webView.Source = htmlSource;
+                this.Content = webView;
+            }
+            catch (Exception Ex)
+            {
+            }
+        }
+    }
+}
