@@ -1,4 +1,3 @@
-using MySchoolApp.Class;
 using System.Net.Http;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

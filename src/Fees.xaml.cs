@@ -1,10 +1,8 @@
-using MySchoolApp.Class;
 using System.Net.Http;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Color = System.Drawing.Color;
 using System.Net.Http.Headers;
-using MySchoolApp.ViewModels;
 
 namespace MySchoolApp
 {

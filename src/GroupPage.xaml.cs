@@ -1,4 +1,3 @@
-using MySchoolApp.Class;
 using System;
 using System.Linq;
 using System.Net.Http;
