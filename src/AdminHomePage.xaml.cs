@@ -38,6 +38,7 @@ namespace MySchoolApp
 
         private void GroupMessage_Clicked(object sender, EventArgs e)
         {
+            Navigation.PushAsync(new Droid.SendGroupMessage());
         }
 
         private void PhotoUpload_Clicked(object sender, EventArgs e)
