@@ -53,11 +53,11 @@ namespace Xamarin.Forms.Platform.Android
         readonly Thread thread = Thread.CurrentThread;
         int running;
 
-        internal static MainLoop Current { get; private set; }
+        internal static MainLoop Instance { get; private set; }
 
         public MainLoop()
         {
-            Current = this;
+            Instance = this;
             SetSynchronizationContext(this);
         }
 

@@ -31,13 +31,13 @@ namespace Xamarin.Forms.Platform.Android
     {
         static readonly HttpClient Http = new HttpClient();
 
-        public bool IsInvokeRequired => MainLoop.Current.IsInvokeRequired;
+        public bool IsInvokeRequired => MainLoop.Instance.IsInvokeRequired;
 
         public string RuntimePlatform => Device.Android;
 
         public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
-        public void BeginInvokeOnMainThread(Action action) => MainLoop.Current.Post(_ => action(), null);
+        public void BeginInvokeOnMainThread(Action action) => MainLoop.Instance.Post(_ => action(), null);
 
         public Ticker CreateTicker() => new TimerTicker();
 
