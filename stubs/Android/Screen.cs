@@ -2,7 +2,6 @@
 // and delivers the user's input to it, nothing more. Buttons, entries, editors, date pickers and
 // list rows carry numbers for the commands.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -94,7 +93,7 @@ namespace Xamarin.Forms.Platform.Android
 
         // The page on view: the top of the modal stack, else the main page; a flyout page's detail, or
         // its menu while that is open; a navigation page's current page.
-        public Page VisiblePage
+        Page VisiblePage
         {
             get
             {
