@@ -1,5 +1,4 @@
 using System;
-using System.Net.Http;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -8,8 +7,6 @@ namespace MySchoolApp
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SendDirectMessage : ContentPage
     {
-        HttpClient client;
-
         public SendDirectMessage()
         {
             InitializeComponent();
@@ -29,9 +26,6 @@ namespace MySchoolApp
             else
             {
                 string uri = "http://api.schoolservice.example/api/SELLEVOCylenex/SendDirectMessage/" + Uri.EscapeDataString(EntryIDNo.Text.Trim()) + "/" + Uri.EscapeDataString(EditorMessage.Text.Trim());
-                client = new HttpClient();
-                client.BaseAddress = new Uri(uri);
-                client.MaxResponseContentBufferSize = 256000;
                 Send(uri);
             }
         }
@@ -40,13 +34,8 @@ namespace MySchoolApp
         {
             try
             {
-                HttpResponseMessage response = await client.GetAsync(uri);
-                response.EnsureSuccessStatusCode();
-                string t = await response.Content.ReadAsStringAsync();
-                t = t.Substring(1); // Remove the first double-quote character
-                t = t.Substring(0, t.Length - 1); // Remove the last double-quote character
                 // The reply is 0 when no student has that ID.
-                lblMessage.Text = t == "1" ? "Message Sent" : "No Student with ID No " + EntryIDNo.Text.Trim();
+                lblMessage.Text = await SchoolRequest.GetReplyAsync(uri) == "1" ? "Message Sent" : "No Student with ID No " + EntryIDNo.Text.Trim();
             }
             catch (Exception)
             {
