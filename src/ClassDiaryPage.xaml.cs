@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Net;
 using System.Net.Http;
 using System.Text;
@@ -24,8 +25,9 @@ namespace MySchoolApp
 
         void OnBtnSubmitClicked(object sender, EventArgs e)
         {
-            // This format must match what the service path expects, for example 05-Mar-2024.
-            string myDate = dpDateTime.Date.ToString("dd-MMM-yyyy");
+            // This format must match what the service path expects, for example 05-Mar-2024, in any
+            // device language.
+            string myDate = dpDateTime.Date.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);
             string myUri = "http://api.schooldiary.example/api/SELLEVOCylenex/GetClassWork/" + gID + "/" + myDate;
             client = new HttpClient();
             client.BaseAddress = new Uri(myUri);

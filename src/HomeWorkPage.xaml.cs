@@ -26,9 +26,8 @@ namespace MySchoolApp
 
         private void OnBtnSubmitClicked(object sender, EventArgs e)
         {
-            // The date goes into the URL path as, for example, "05-Mar-2019"; the month name comes
-            // from the current culture.
-            string strDate = dpDateTime.Date.ToString("dd-MMM-yyyy");
+            // The date goes into the URL path as, for example, "05-Mar-2019", in any device language.
+            string strDate = dpDateTime.Date.ToString("dd-MMM-yyyy", global::System.Globalization.CultureInfo.InvariantCulture);
             var uri = "http://api.homework.example/api/School/GetHomeWork/"+gID+"/"+strDate;
             client = new HttpClient();
             client.BaseAddress = new Uri(uri);

@@ -36,8 +36,9 @@ namespace MySchoolApp
                 if ((EntryPassword.Text ?? "").Trim().Length > 0)
                 {
                     string p1, p2, uri;
-                    p1 = EntryUsername.Text.Trim();
-                    p2 = EntryPassword.Text.Trim();
+                    // Escaped, so a '/', '?' or '#' stays part of its path segment.
+                    p1 = Uri.EscapeDataString(EntryUsername.Text.Trim());
+                    p2 = Uri.EscapeDataString(EntryPassword.Text.Trim());
 
                     if (EntryUsername.Text.Contains("admin"))
                     {

@@ -52,6 +52,7 @@ namespace MySchoolApp.Tests
             var phone = new Phone();
             Assert.Contains("Invalid Login", phone.LogIn("S101", "birch8"));
             Assert.Contains("Invalid Login", phone.LogIn("S999", "maple7"));
+            Assert.Contains("Invalid Login", phone.LogIn("S101", "maple7#2"));
 
             Assert.StartsWith("== Sample International School, Northtown ==", phone.LogIn("S101", "maple7"));
             Assert.Contains("Asha Verma, 7A", phone.Do("menu"));
@@ -62,6 +63,7 @@ namespace MySchoolApp.Tests
         {
             var phone = new Phone();
             Assert.Contains("Invalid Login", phone.LogIn("admin", "maple7"));
+            Assert.Contains("Invalid Login", phone.LogIn("admin", "office1/2"));
 
             Assert.Contains("Admin Panel", phone.LogIn("admin", "office1"));
         }

@@ -1,3 +1,6 @@
+using System;
+using System.Globalization;
+
 namespace MySchoolApp.Tests
 {
     [Collection("App")]
@@ -8,6 +11,28 @@ namespace MySchoolApp.Tests
             var phone = new Phone();
             phone.LogIn(id, password);
             return phone;
+        }
+
+        static string DatePage(string id, string password, string menuItem, string date)
+        {
+            var phone = LoggedIn(id, password);
+            phone.Open(menuItem);
+            return phone.Do("date 1 " + date, "tap 2");
+        }
+
+        // Runs the app on a device set to French, as the app's thread takes its culture.
+        static string InFrench(Func<string> run)
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+            try
+            {
+                return run();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
@@ -70,25 +95,25 @@ namespace MySchoolApp.Tests
         [Fact]
         public void ClassDiary_ShowsTheChosenDatesTopicsOfTheStudentsClass()
         {
-            var phone = LoggedIn("S102", "cedar7");
-            phone.Open("Class Diary");
-            var page = phone.Do("date 1 2026-12-07", "tap 2");
+            var page = DatePage("S102", "cedar7", "Class Diary", "2026-12-07");
             Assert.Contains("Class Diary for 07-Dec-2026, Monday", page);
             Assert.Contains("(1) Maths\nFractions: adding unlike denominators\n(2) English", page);
             Assert.DoesNotContain("Letter writing", page);
             Assert.DoesNotContain("Newton", page);
+
+            Assert.Contains("(1) Maths\nFractions", InFrench(() => DatePage("S102", "cedar7", "Class Diary", "2026-12-07")));
         }
 
         [Fact]
         public void HomeWork_ShowsTheChosenDatesHomeworkOfTheStudentsClass()
         {
-            var phone = LoggedIn("S201", "birch8");
-            phone.Open("Home Work");
-            var page = phone.Do("date 1 2026-12-08", "tap 2");
+            var page = DatePage("S201", "birch8", "Home Work", "2026-12-08");
             Assert.Contains("Homework Assigned for 08-Dec-2026, Tuesday", page);
             Assert.Contains("(1) Biology\nLabel the parts of a cell", page);
             Assert.DoesNotContain("worksheet", page);
             Assert.DoesNotContain("Exercise", page);
+
+            Assert.Contains("(1) Biology\nLabel the parts of a cell", InFrench(() => DatePage("S201", "birch8", "Home Work", "2026-12-08")));
         }
 
         [Fact]
