@@ -82,7 +82,7 @@ namespace MySchoolApp
                     Msg += "</tr>";
                     Msg += "<tr>";
                     Msg += "<td>";
-                    Msg += "Date of Birth: "+DateTime.Parse(wa[7]).ToString("dd-MMM-yyyy");
+                    Msg += "Date of Birth: "+DateTime.Parse(wa[7], System.Globalization.CultureInfo.InvariantCulture).ToString("dd-MMM-yyyy");
                     Msg += "</td>";
                     Msg += "</tr>";
                     Msg += "<tr>";

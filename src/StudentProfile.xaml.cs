@@ -62,9 +62,9 @@ namespace MySchoolApp
                     gg += "<tr><td>Father: " + System.Net.WebUtility.HtmlEncode(lineRecords[3]) + "</td></tr>";
                     gg += "<tr><td>Mother: " + System.Net.WebUtility.HtmlEncode(lineRecords[6]) + "</td></tr>";
                     gg += "<tr><td>Address: " + System.Net.WebUtility.HtmlEncode(lineRecords[4]) + "</td></tr>";
-                    // For example, "2010-03-07" becomes "07-Mar-2010"; parsing follows the device
-                    // culture.
-                    gg += "<tr><td>Date of Birth: " + DateTime.Parse(lineRecords[7]).ToString("dd-MMM-yyyy") + "</td></tr>";
+                    // For example, "2010-03-07" becomes "07-Mar-2010"; parsing reads it the same in any
+                    // device culture.
+                    gg += "<tr><td>Date of Birth: " + DateTime.Parse(lineRecords[7], System.Globalization.CultureInfo.InvariantCulture).ToString("dd-MMM-yyyy") + "</td></tr>";
 
                     lblTelephoneNo.Text = lineRecords[5];
                 }
