@@ -93,7 +93,7 @@ namespace MySchoolApp
             }
             catch (Exception e)
             {
-
+                await DisplayAlert("Academic Calendar", "Not Available", "OK");
             }
 
 

@@ -47,7 +47,7 @@ namespace MySchoolApp
                 // leading and five trailing characters around the records.
                 str = str.Substring(1);
                 // Removes the last five characters. A body shorter than six characters throws here
-                // and the catch below leaves the page unchanged.
+                // and the catch below leaves the page unchanged but for its message.
                 str = str.Substring(0, str.Length - 5);
                 // Records are separated by "+##+"; within a record, fields are separated by "-!!-"
                 // as period, subject, topics.
@@ -113,7 +113,7 @@ namespace MySchoolApp
             }
             catch (Exception)
             {
-                // Do nothing
+                lblMessage.Text = "Class Diary Not Available";
             }
         }
     }

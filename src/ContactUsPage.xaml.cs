@@ -35,7 +35,7 @@ namespace MySchoolApp
                 var data = response.Content.ReadAsByteArrayAsync().Result;
                 var jsonData = System.Text.Encoding.UTF8.GetString(data);
                 // Drops the first character and the last five, so a 20-character body leaves 14. A
-                // body under six characters throws here and nothing is shown.
+                // body under six characters throws here and the page says it is not available.
                 jsonData = jsonData.Substring(1);
                 jsonData = jsonData.Substring(0, jsonData.Length - 5);
 
@@ -86,6 +86,7 @@ namespace MySchoolApp
             }
             catch (Exception ex)
             {
+                await DisplayAlert("Contact Us", "Not Available", "OK");
             }
         }
     }

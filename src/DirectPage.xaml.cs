@@ -75,6 +75,7 @@ namespace MySchoolApp
                 this.Content = webView;
             }catch(Exception ex)
             {
+                await DisplayAlert("Direct Msg", "Not Available", "OK");
             }
         }
     }

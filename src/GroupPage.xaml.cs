@@ -75,7 +75,7 @@ namespace MySchoolApp
             }
             catch (Exception)
             {
-
+                await DisplayAlert("Group Msg", "Not Available", "OK");
             }
         }
     }

@@ -37,7 +37,7 @@ namespace MySchoolApp
 
         /// <summary>
         /// async void: callers cannot await this, and every failure, including a non-success
-        /// status, is swallowed, so nothing is shown when the request fails.
+        /// status, ends in the catch, which says the homework is not available.
         /// </summary>
         public async void Get(string uri)
         {
@@ -50,7 +50,7 @@ namespace MySchoolApp
                 var content = Encoding.UTF8.GetString(bytes, 0, bytes.Length);
                 // Drops the first character of the reply and then the last five; a reply shorter
                 // than six characters makes Substring throw, and the outer catch then leaves the
-                // page unchanged.
+                // page unchanged but for its message.
                 content = content.Substring(1);
                 content = content.Substring(0, content.Length - 5);
                 var sep = new[] { "+##+" };
@@ -112,7 +112,7 @@ namespace MySchoolApp
                 // another date can only be chosen by opening the page again.
                 Content = liveFeed;
             }
-            catch (Exception){}
+            catch (Exception){ lblMessage.Text = "Homework Not Available"; }
         }
     }
 }

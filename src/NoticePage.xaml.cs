@@ -84,6 +84,7 @@ namespace MySchoolApp
             }
             catch(Exception Ex)
             {
+                await DisplayAlert("Notice Board", "Not Available", "OK");
             }
         }
     }

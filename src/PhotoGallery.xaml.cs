@@ -86,6 +86,7 @@ namespace MySchoolApp
             }
             catch (Exception Ex)
             {
+                await DisplayAlert("Photo Gallery", "Not Available", "OK");
             }
         }
     }

@@ -118,6 +118,7 @@ namespace MySchoolApp
             }
             catch (Exception Ex)
             {
+                await DisplayAlert("Profile", "Not Available", "OK");
             }
         }
     }

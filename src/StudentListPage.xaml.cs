@@ -52,6 +52,7 @@ namespace MySchoolApp
 			}
 			catch (Exception)
 			{
+				lblMessage.Text = "Student List Not Available";
 			}
 		}
 

@@ -87,7 +87,7 @@ namespace MySchoolApp
             }
             catch (Exception)
             {
-
+                await DisplayAlert("Student Profile", "Not Available", "OK");
             }
         }
 

@@ -332,6 +332,7 @@ namespace MySchoolApp
             }
             catch (Exception Ex)
             {
+                await DisplayAlert("Time Table", "Not Available", "OK");
             }
         }
     }

@@ -46,7 +46,8 @@ namespace Xamarin.Forms.Platform.Android
     }
 
     // The main thread: runs what is posted to it, and knows how many async void handlers are
-    // still under way, so the screen can wait until the page has stopped changing.
+    // still under way, so the screen can wait until the page has stopped changing. After each step
+    // the screen's page on view is shown, as Android shows a page once it is pushed.
     public sealed class MainLoop : SynchronizationContext
     {
         readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
@@ -69,10 +70,13 @@ namespace Xamarin.Forms.Platform.Android
 
         public override void OperationCompleted() => Interlocked.Decrement(ref running);
 
-        internal void RunUntilIdle()
+        internal void RunUntilIdle(Action shown = null)
         {
             while (queue.TryTake(out var action, Volatile.Read(ref running) > 0 ? 50 : 0) || Volatile.Read(ref running) > 0)
+            {
                 action?.Invoke();
+                shown?.Invoke();
+            }
         }
     }
 }

@@ -70,7 +70,7 @@ namespace Xamarin.Forms.Platform.Android
                 default:
                     return Help + "\n" + Render();
             }
-            loop.RunUntilIdle();
+            loop.RunUntilIdle(() => VisiblePage.IsPlatformEnabled = true);
             return Render();
         }
 
