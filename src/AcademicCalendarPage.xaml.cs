@@ -70,7 +70,7 @@ namespace MySchoolApp
 
 
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
 
                     }
@@ -91,7 +91,7 @@ namespace MySchoolApp
                 // leaves the empty layout.
                 Content = webview;
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 await DisplayAlert("Academic Calendar", "Not Available", "OK");
             }

@@ -61,7 +61,7 @@ namespace MySchoolApp
                         html = html + "<div style='display:block; width:100%; margin:5px; background-color:#ffc9d2; padding-left:15px; padding-top:5px; padding-bottom:5px;'>" + name + "</div>";
                         html = html + "<a href='tel:" + number + "'><div style='display:block; width:100%; margin:5px; background-color:#cb1433; color:white; font-weight:bold; padding-left:15px; padding-top:5px; padding-bottom:5px;'><i class='fa fa-phone' aria-hidden='true'></i>&nbsp;&nbsp;" + number + "</div></a>";
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                     }
                 }
@@ -84,7 +84,7 @@ namespace MySchoolApp
                 webView.Source = htmlWebViewSource;
                 this.Content = webView;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 await DisplayAlert("Contact Us", "Not Available", "OK");
             }

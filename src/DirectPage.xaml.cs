@@ -54,7 +54,7 @@ namespace MySchoolApp
                         // missing "-!!-" throws here and is skipped.
                         html = html + "<tr><td style='background-color:#fcecae;'>" + System.Net.WebUtility.HtmlEncode(nodeArray[1]) + "</td><td style='background-color:#fcecae;'>" + System.Net.WebUtility.HtmlEncode(nodeArray[0]) + "</td></tr>";
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                     }
                 }
@@ -73,7 +73,7 @@ namespace MySchoolApp
                 htmlWebViewSource.Html = stringBuilder.ToString();
                 webView.Source = htmlWebViewSource;
                 this.Content = webView;
-            }catch(Exception ex)
+            }catch(Exception)
             {
                 await DisplayAlert("Direct Msg", "Not Available", "OK");
             }

@@ -56,7 +56,7 @@ namespace MySchoolApp
                         Msg += "<td style='background-color:#fff; padding-top:5px; padding-bottom:5px;'>" + WebUtility.HtmlEncode(data[2]) + "</td>";
                         Msg += "</tr>";
                     }
-                    catch(Exception Ex)
+                    catch(Exception)
                     {
 
                     }
@@ -82,7 +82,7 @@ namespace MySchoolApp
                 webView.Source = htmlSource;
                 this.Content = webView;
             }
-            catch(Exception Ex)
+            catch(Exception)
             {
                 await DisplayAlert("Notice Board", "Not Available", "OK");
             }

@@ -58,7 +58,7 @@ namespace MySchoolApp
                         Msg += String.Concat("<img src='", WebUtility.HtmlEncode(data[2]), "' />");
                         Msg += "</div>";
                     }
-                    catch (Exception Ex)
+                    catch (Exception)
                     {
                     }
                 }
@@ -84,7 +84,7 @@ namespace MySchoolApp
                 webView.Source = htmlSource;
                 this.Content = webView;
             }
-            catch (Exception Ex)
+            catch (Exception)
             {
                 await DisplayAlert("Photo Gallery", "Not Available", "OK");
             }

@@ -91,7 +91,7 @@ namespace MySchoolApp
                     Msg += "</td>";
                     Msg += "</tr>";
                 }
-                catch (Exception Ex)
+                catch (Exception)
                 {
 
                 }
@@ -116,7 +116,7 @@ namespace MySchoolApp
                 webView.Source = htmlSource;
                 this.Content = webView;
             }
-            catch (Exception Ex)
+            catch (Exception)
             {
                 await DisplayAlert("Profile", "Not Available", "OK");
             }

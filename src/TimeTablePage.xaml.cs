@@ -307,7 +307,7 @@ namespace MySchoolApp
                             blk = true;
                         }
                     }
-                    catch (Exception Ex)
+                    catch (Exception)
                     {
                         
                     }
@@ -330,7 +330,7 @@ namespace MySchoolApp
                 webView.Source = htmlSource;
                 this.Content = webView;
             }
-            catch (Exception Ex)
+            catch (Exception)
             {
                 await DisplayAlert("Time Table", "Not Available", "OK");
             }
