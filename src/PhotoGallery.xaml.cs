@@ -17,8 +17,6 @@ namespace MySchoolApp
 		{
 			InitializeComponent ();
 
-            InitializeComponent();
-
             String url = "http://api.schoolservice.example/api/SELLEVOCylenex/getPhotoGallery/";
             client = new HttpClient();
             client.BaseAddress = new Uri(url);
