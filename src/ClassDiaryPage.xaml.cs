@@ -68,7 +68,7 @@ namespace MySchoolApp
                         htmlStr += "<tr>";
                         // An empty or whitespace-only topic still gets a non-breaking space so the
                         // row keeps its height.
-                        if (iArr[2].ToString().Trim().Length > 0)
+                        if (iArr[2].Trim().Length > 0)
                         {
                             htmlStr += "<td style='background-color:white; padding-left:3px; padding-top:3px; padding-bottom:3px;'>" + WebUtility.HtmlEncode(iArr[2]) + "</td>";
                         }

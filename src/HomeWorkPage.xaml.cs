@@ -1,17 +1,19 @@
 namespace MySchoolApp
 {
     using System;
+    using System.Globalization;
+    using System.Net;
     using System.Text;
     using System.Net.Http;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
     
     
-    [Xamarin.Forms.Xaml.XamlCompilationAttribute(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class HomeWorkPage : Xamarin.Forms.ContentPage
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class HomeWorkPage : ContentPage
     {
         
-        private global::System.Net.Http.HttpClient client;
+        private HttpClient client;
         
         private string gID = "";
         
@@ -27,7 +29,7 @@ namespace MySchoolApp
         private void OnBtnSubmitClicked(object sender, EventArgs e)
         {
             // The date goes into the URL path as, for example, "05-Mar-2019", in any device language.
-            string strDate = dpDateTime.Date.ToString("dd-MMM-yyyy", global::System.Globalization.CultureInfo.InvariantCulture);
+            string strDate = dpDateTime.Date.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);
             var uri = "http://api.homework.example/api/School/GetHomeWork/"+gID+"/"+strDate;
             client = new HttpClient();
             client.BaseAddress = new Uri(uri);
@@ -69,48 +71,48 @@ namespace MySchoolApp
                         strTable = strTable + "<tr>";
                         // Server text is HTML-encoded before it goes into the markup, so tags in
                         // homework text show as plain text.
-                        strTable = strTable + "<td style='background-color:#fee2e7;'>" + "(" + global::System.Net.WebUtility.HtmlEncode(strDetails[0]) + ") " + global::System.Net.WebUtility.HtmlEncode(strDetails[1]) + "</td>";
+                        strTable = strTable + "<td style='background-color:#fee2e7;'>(" + WebUtility.HtmlEncode(strDetails[0]) + ") " + WebUtility.HtmlEncode(strDetails[1]) + "</td>";
                         strTable = strTable + "</tr>";
                         strTable = strTable + "<tr>";
-                        if (strDetails[2].ToString().Trim().Length > 0)
+                        if (strDetails[2].Trim().Length > 0)
                         {
-                            strTable = strTable + "<td style='background-color:white; padding-left:3px; padding-top:3px; padding-bottom:3px;'>" + global::System.Net.WebUtility.HtmlEncode(strDetails[2]) + "</td>";
+                            strTable = strTable + "<td style='background-color:white; padding-left:3px; padding-top:3px; padding-bottom:3px;'>" + WebUtility.HtmlEncode(strDetails[2]) + "</td>";
                         }
                         else
                         {
                             // A blank homework cell gets a non-breaking space so the row still
                             // keeps its height.
-                            strTable = strTable + "<td style='background-color:white; padding-left:3px; padding-top:3px; padding-bottom:3px;'>" + "&nbsp;" + "</td>";
+                            strTable = strTable + "<td style='background-color:white; padding-left:3px; padding-top:3px; padding-bottom:3px;'>&nbsp;</td>";
                         }
                         strTable = strTable + "</tr>";
                     }
                     catch (Exception) { }
                 }
-                var liveFeed = new WebView();
+                var webView = new WebView();
                 HtmlWebViewSource htmlSource = new HtmlWebViewSource();
                 StringBuilder strHtmlData = new StringBuilder("");
                 strHtmlData.Append("<html><body style='background-color:white;'>");
                 strHtmlData.Append("<table width='100%' height='20%' Border='1px solid white'>");
                 strHtmlData.Append("<tr>");
-                strHtmlData.Append("<td style='background-color:#cb1433; color:white; font-weight:bold; text-align:center; padding-top:5px; padding-bottom:5px;'>" + " Homework Assigned for " + dpDateTime.Date.ToString("dd-MMM-yyyy") + ", " + dpDateTime.Date.DayOfWeek.ToString() + "</td>");
+                strHtmlData.Append("<td style='background-color:#cb1433; color:white; font-weight:bold; text-align:center; padding-top:5px; padding-bottom:5px;'> Homework Assigned for " + dpDateTime.Date.ToString("dd-MMM-yyyy") + ", " + dpDateTime.Date.DayOfWeek.ToString() + "</td>");
                 strHtmlData.Append("</tr>");
 
                 strHtmlData.Append("<tr>");
-                strHtmlData.Append("<td style='background-color:#fee2e7; text-align:center; padding-top:3px; padding-bottom:3px;'>" + " (Period) Subject " + "</td>");
+                strHtmlData.Append("<td style='background-color:#fee2e7; text-align:center; padding-top:3px; padding-bottom:3px;'> (Period) Subject </td>");
                 strHtmlData.Append("</tr>");
                 
 
                 strHtmlData.Append("<tr>");
-                strHtmlData.Append("<td style='background-color:#fefefe; text-align:center; padding-top:3px; padding-bottom:3px;'>" + " Homework Given " + "</td>");
+                strHtmlData.Append("<td style='background-color:#fefefe; text-align:center; padding-top:3px; padding-bottom:3px;'> Homework Given </td>");
                 strHtmlData.Append("</tr>");
 
                 strHtmlData.Append(strTable);
                 strHtmlData.Append("</table></body></html>");
                 htmlSource.Html = strHtmlData.ToString();
-                liveFeed.Source = htmlSource;
+                webView.Source = htmlSource;
                 // Replaces the whole page content, picker and button included, with the table, so
                 // another date can only be chosen by opening the page again.
-                Content = liveFeed;
+                Content = webView;
             }
             catch (Exception){ lblMessage.Text = "Homework Not Available"; }
         }
