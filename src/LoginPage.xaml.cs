@@ -35,14 +35,14 @@ namespace MySchoolApp
             {
                 if ((EntryPassword.Text ?? "").Trim().Length > 0)
                 {
-                    string p1, p2, uri;
+                    string username, password, uri;
                     // Escaped, so a '/', '?' or '#' stays part of its path segment.
-                    p1 = Uri.EscapeDataString(EntryUsername.Text.Trim());
-                    p2 = Uri.EscapeDataString(EntryPassword.Text.Trim());
+                    username = Uri.EscapeDataString(EntryUsername.Text.Trim());
+                    password = Uri.EscapeDataString(EntryPassword.Text.Trim());
 
                     if (EntryUsername.Text.Contains("admin"))
                     {
-                        uri = "http://api.school-portal.example/api/School/GetAdminInfo/" + p1 + "/" + p2;
+                        uri = "http://api.school-portal.example/api/School/GetAdminInfo/" + username + "/" + password;
                         client = new HttpClient();
                         client.BaseAddress = new Uri(uri);
                         client.MaxResponseContentBufferSize = 256000;
@@ -50,7 +50,7 @@ namespace MySchoolApp
                     }
                     else
                     {                        
-                       uri = "http://api.school-portal.example/api/School/GetStudentByIdNo/" + p1 + "/" + p2;
+                       uri = "http://api.school-portal.example/api/School/GetStudentByIdNo/" + username + "/" + password;
                         client = new HttpClient();
                         client.BaseAddress = new Uri(uri);
                         client.MaxResponseContentBufferSize = 256000;
@@ -75,14 +75,14 @@ namespace MySchoolApp
                 HttpResponseMessage response = await client.GetAsync(uri);
                 response.EnsureSuccessStatusCode();
 
-                byte[] i = response.Content.ReadAsByteArrayAsync().Result;
-                string t = Encoding.UTF8.GetString(i);
-                t = t.Substring(1); // Remove the first double-quote character
-                t = t.Substring(0, t.Length - 1); // Remove the last double-quote character
+                byte[] bytes = response.Content.ReadAsByteArrayAsync().Result;
+                string reply = Encoding.UTF8.GetString(bytes);
+                reply = reply.Substring(1); // Remove the first double-quote character
+                reply = reply.Substring(0, reply.Length - 1); // Remove the last double-quote character
 
-                if(t.Trim().Length > 0)
+                if(reply.Trim().Length > 0)
                 {
-                    await Navigation.PushModalAsync(new AdminMainPage(t));
+                    await Navigation.PushModalAsync(new AdminMainPage(reply));
                 }
                 else
                 {
@@ -104,16 +104,16 @@ namespace MySchoolApp
                 HttpResponseMessage response = await client.GetAsync(uri);
                 response.EnsureSuccessStatusCode();
 
-                byte[] i = response.Content.ReadAsByteArrayAsync().Result;
-                string t = Encoding.UTF8.GetString(i);
-                t = t.Substring(1); // Remove the first double-quote character
-                t = t.Substring(0, t.Length - 1); // Remove the last double-quote character
-                string[] tSplit;
-                tSplit = t.Split(new[] { "-!!-" }, StringSplitOptions.None);
+                byte[] bytes = response.Content.ReadAsByteArrayAsync().Result;
+                string reply = Encoding.UTF8.GetString(bytes);
+                reply = reply.Substring(1); // Remove the first double-quote character
+                reply = reply.Substring(0, reply.Length - 1); // Remove the last double-quote character
+                string[] fields;
+                fields = reply.Split(new[] { "-!!-" }, StringSplitOptions.None);
 
-                if (tSplit[1].Trim().Length > 0)
+                if (fields[1].Trim().Length > 0)
                 {
-                    await Navigation.PushModalAsync(new MainPage(tSplit[0], tSplit[1], tSplit[2]));
+                    await Navigation.PushModalAsync(new MainPage(fields[0], fields[1], fields[2]));
                 }
                 else
                 {

@@ -12,8 +12,8 @@ namespace MySchoolApp
             client.MaxResponseContentBufferSize = 256000;
             HttpResponseMessage response = await client.GetAsync(uri);
             response.EnsureSuccessStatusCode();
-            string t = await response.Content.ReadAsStringAsync();
-            return t.Substring(1, t.Length - 2); // Remove the first and the last double-quote character
+            string reply = await response.Content.ReadAsStringAsync();
+            return reply.Substring(1, reply.Length - 2); // Remove the first and the last double-quote character
         }
     }
 }
