@@ -51,26 +51,26 @@ namespace MySchoolApp
                 str = str.Substring(0, str.Length - 5);
                 // Records are separated by "+##+"; within a record, fields are separated by "-!!-"
                 // as period, subject, topics.
-                string[] sArr = str.Split(new string[] { "+##+" }, StringSplitOptions.None);
+                string[] records = str.Split(new string[] { "+##+" }, StringSplitOptions.None);
                 string htmlStr = "";
-                for (int i = 0; i < sArr.Length; i++)
+                for (int i = 0; i < records.Length; i++)
                 {
                     // A record with fewer than three fields throws on indexing and is skipped, but
                     // any rows already added for it stay in htmlStr.
                     try
                     {
-                        string[] iArr = sArr[i].Split(new string[] { "-!!-" }, StringSplitOptions.None);
+                        string[] fields = records[i].Split(new string[] { "-!!-" }, StringSplitOptions.None);
                         htmlStr += "<tr>";
                         // Server text is HTML-encoded before being placed in the page, so markup
                         // in subjects or topics shows as text.
-                        htmlStr += "<td style='background-color:#fee2e7;'>(" + WebUtility.HtmlEncode(iArr[0]) + ") " + WebUtility.HtmlEncode(iArr[1]) + "</td>";
+                        htmlStr += "<td style='background-color:#fee2e7;'>(" + WebUtility.HtmlEncode(fields[0]) + ") " + WebUtility.HtmlEncode(fields[1]) + "</td>";
                         htmlStr += "</tr>";
                         htmlStr += "<tr>";
                         // An empty or whitespace-only topic still gets a non-breaking space so the
                         // row keeps its height.
-                        if (iArr[2].Trim().Length > 0)
+                        if (fields[2].Trim().Length > 0)
                         {
-                            htmlStr += "<td style='background-color:white; padding-left:3px; padding-top:3px; padding-bottom:3px;'>" + WebUtility.HtmlEncode(iArr[2]) + "</td>";
+                            htmlStr += "<td style='background-color:white; padding-left:3px; padding-top:3px; padding-bottom:3px;'>" + WebUtility.HtmlEncode(fields[2]) + "</td>";
                         }
                         else
                         {

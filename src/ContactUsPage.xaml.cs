@@ -39,25 +39,25 @@ namespace MySchoolApp
                 jsonData = jsonData.Substring(1);
                 jsonData = jsonData.Substring(0, jsonData.Length - 5);
 
-                string[] SepMsg = { "+##+" };
+                string[] SepRecord = { "+##+" };
                 string[] Sep = { "-!!-" };
                 // Records are split on "+##+", then each record is split into name and number on
                 // "-!!-".
-                string[] TimeMsg = jsonData.Split(SepMsg, StringSplitOptions.None);
+                string[] records = jsonData.Split(SepRecord, StringSplitOptions.None);
 
                 var html = "";
 
-                for (int i = 0; i < TimeMsg.Length; i++)
+                for (int i = 0; i < records.Length; i++)
                 {
                     try
                     {
-                        // A record with no "-!!-" fails at msg[1] and is skipped on its own,
+                        // A record with no "-!!-" fails at fields[1] and is skipped on its own,
                         // before anything from it is appended.
-                        string[] msg = TimeMsg[i].Split(Sep, StringSplitOptions.None);
+                        string[] fields = records[i].Split(Sep, StringSplitOptions.None);
                         // Encoding makes characters such as < and & from the service show as text
                         // rather than markup.
-                        string name = System.Net.WebUtility.HtmlEncode(msg[0]);
-                        string number = System.Net.WebUtility.HtmlEncode(msg[1]);
+                        string name = System.Net.WebUtility.HtmlEncode(fields[0]);
+                        string number = System.Net.WebUtility.HtmlEncode(fields[1]);
                         html = html + "<div style='display:block; width:100%; margin:5px; background-color:#ffc9d2; padding-left:15px; padding-top:5px; padding-bottom:5px;'>" + name + "</div>";
                         html = html + "<a href='tel:" + number + "'><div style='display:block; width:100%; margin:5px; background-color:#cb1433; color:white; font-weight:bold; padding-left:15px; padding-top:5px; padding-bottom:5px;'><i class='fa fa-phone' aria-hidden='true'></i>&nbsp;&nbsp;" + number + "</div></a>";
                     }

@@ -37,22 +37,22 @@ namespace MySchoolApp
                 jsonData = jsonData.Substring(1);
                 jsonData = jsonData.Substring(0, jsonData.Length - 5);
 
-                string[] myArray1 = { "+##+" };
-                string[] myArray2 = { "-!!-" };
+                string[] recordSeparator = { "+##+" };
+                string[] fieldSeparator = { "-!!-" };
                 // Records are split on "+##+", and each record holds the message, then the time,
                 // separated by "-!!-".
-                string[] myAppArray = jsonData.Split(myArray1, StringSplitOptions.None);
+                string[] records = jsonData.Split(recordSeparator, StringSplitOptions.None);
 
                 var html = "";
                  
-                for (int i = 0; i < myAppArray.Length; i++)
+                for (int i = 0; i < records.Length; i++)
                 {
                     try
                     {
-                        string[] nodeArray = myAppArray[i].Split(myArray2, StringSplitOptions.None);
+                        string[] fields = records[i].Split(fieldSeparator, StringSplitOptions.None);
                         // Field 1 goes in the Time column and field 0 in Message Text. A record
                         // missing "-!!-" throws here and is skipped.
-                        html = html + "<tr><td style='background-color:#fcecae;'>" + System.Net.WebUtility.HtmlEncode(nodeArray[1]) + "</td><td style='background-color:#fcecae;'>" + System.Net.WebUtility.HtmlEncode(nodeArray[0]) + "</td></tr>";
+                        html = html + "<tr><td style='background-color:#fcecae;'>" + System.Net.WebUtility.HtmlEncode(fields[1]) + "</td><td style='background-color:#fcecae;'>" + System.Net.WebUtility.HtmlEncode(fields[0]) + "</td></tr>";
                     }
                     catch (Exception)
                     {

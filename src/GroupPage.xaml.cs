@@ -36,8 +36,8 @@ namespace MySchoolApp
                 // throw an error if the request was not successful
                 response.EnsureSuccessStatusCode();
 
-                var content1 = response.Content.ReadAsByteArrayAsync().Result;
-                string utf8String = System.Text.Encoding.UTF8.GetString(content1);
+                var bytes = response.Content.ReadAsByteArrayAsync().Result;
+                string utf8String = System.Text.Encoding.UTF8.GetString(bytes);
                 // Drops the first character, then the last five: a 20-character body keeps indices
                 // 1 to 14. A body under six characters throws, and the outer catch leaves the page
                 // empty.
@@ -45,7 +45,7 @@ namespace MySchoolApp
                 utf8String = utf8String.Substring(0, utf8String.Length - 5);
                 // Rows are separated by "+##+", and fields within a row by "-!!-".
                 string[] rows = utf8String.Split(new string[] { "+##+" }, StringSplitOptions.None);
-                string iMsg = "";
+                string messages = "";
                 for (int row = 0; row < rows.Length; row++)
                 {
                     try
@@ -54,7 +54,7 @@ namespace MySchoolApp
 
                         // Field 1 fills Time and field 0 Message Text. A row without "-!!-" throws
                         // and is skipped. Encoding keeps the text from being read as markup.
-                        iMsg += "<tr><td style='background-color:#fcecae;'>" + System.Net.WebUtility.HtmlEncode(column[1]) + "</td><td style='background-color:#fcecae;'>" + System.Net.WebUtility.HtmlEncode(column[0]) + "</td></tr>";
+                        messages += "<tr><td style='background-color:#fcecae;'>" + System.Net.WebUtility.HtmlEncode(column[1]) + "</td><td style='background-color:#fcecae;'>" + System.Net.WebUtility.HtmlEncode(column[0]) + "</td></tr>";
                     }
                     catch (Exception)
                     { continue; }
@@ -67,7 +67,7 @@ namespace MySchoolApp
                 HTML.Append("<tr>");
                 HTML.Append("<td style='background-color:#fcecae; text-align:center;'> Time </td>");
                 HTML.Append("<td style='background-color:#fcecae; text-align:center;'> Message Text </td></tr>");
-                HTML.Append(iMsg);
+                HTML.Append(messages);
                 HTML.Append("</table></body></html>");
                 myHtml.Html = HTML.ToString();
                 wb.Source = myHtml;

@@ -41,14 +41,14 @@ namespace MySchoolApp
 
                 String[] delim = { "+##+" };
                 String[] delim1 = { "-!!-" };
-                String[] wa = result.Split(delim, StringSplitOptions.None);
+                String[] records = result.Split(delim, StringSplitOptions.None);
                 String Msg = "";
 
-                for (int ix = 0; ix < wa.Length; ix++)
+                for (int ix = 0; ix < records.Length; ix++)
                 {
                     try
                     {
-                        String[] data = wa[ix].Split(delim1, StringSplitOptions.None);
+                        String[] data = records[ix].Split(delim1, StringSplitOptions.None);
                         Msg += "<div width='100%' Border='1px solid white' style='display:block; background-color:#ffc9d2; padding-top:5px; padding-bottom:5px; text-align:center;'>";
                         Msg += WebUtility.HtmlEncode(data[0]) + ", " + WebUtility.HtmlEncode(data[1]);
                         Msg += "</div>";

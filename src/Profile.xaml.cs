@@ -40,54 +40,54 @@ namespace MySchoolApp
                 result = result.Substring(0, result.Length - 5);
 
                 String[] delim1 = { "-!!-" };
-                String[] wa = result.Split(delim1, StringSplitOptions.None);
+                String[] fields = result.Split(delim1, StringSplitOptions.None);
                 String Msg = "";
 
                 try
                 {
                     Msg += "<tr>";
                     Msg += "<td style='text-align:center;'>";
-                    Msg += "<img style='border-radius:50%;' src='http://www.schoolsite.example/students/"+WebUtility.HtmlEncode(wa[0].Trim())+".jpg' />";
+                    Msg += "<img style='border-radius:50%;' src='http://www.schoolsite.example/students/"+WebUtility.HtmlEncode(fields[0].Trim())+".jpg' />";
                     Msg += "</td>";
                     Msg += "</tr>";
                     Msg += "<tr>";
                     Msg += "<td>";
-                    Msg += "Id No: "+WebUtility.HtmlEncode(wa[0]);
+                    Msg += "Id No: "+WebUtility.HtmlEncode(fields[0]);
                     Msg += "</td>";
                     Msg += "</tr>";
                     Msg += "<tr>";
                     Msg += "<td>";
-                    Msg += "Name: " + WebUtility.HtmlEncode(wa[1]);
+                    Msg += "Name: " + WebUtility.HtmlEncode(fields[1]);
                     Msg += "</td>";
                     Msg += "</tr>";
                     Msg += "<tr>";
                     Msg += "<td>";
-                    Msg += "Class: " + WebUtility.HtmlEncode(wa[2]);
+                    Msg += "Class: " + WebUtility.HtmlEncode(fields[2]);
                     Msg += "</td>";
                     Msg += "</tr>";
                     Msg += "<tr>";
                     Msg += "<td>";
-                    Msg += "Father: " + WebUtility.HtmlEncode(wa[3]);
+                    Msg += "Father: " + WebUtility.HtmlEncode(fields[3]);
                     Msg += "</td>";
                     Msg += "</tr>";
                     Msg += "<tr>";
                     Msg += "<td>";
-                    Msg += "Mother: " + WebUtility.HtmlEncode(wa[6]);
+                    Msg += "Mother: " + WebUtility.HtmlEncode(fields[6]);
                     Msg += "</td>";
                     Msg += "</tr>";
                     Msg += "<tr>";
                     Msg += "<td>";
-                    Msg += "Address: " + WebUtility.HtmlEncode(wa[4]);
+                    Msg += "Address: " + WebUtility.HtmlEncode(fields[4]);
                     Msg += "</td>";
                     Msg += "</tr>";
                     Msg += "<tr>";
                     Msg += "<td>";
-                    Msg += "Date of Birth: "+DateTime.Parse(wa[7], System.Globalization.CultureInfo.InvariantCulture).ToString("dd-MMM-yyyy");
+                    Msg += "Date of Birth: "+DateTime.Parse(fields[7], System.Globalization.CultureInfo.InvariantCulture).ToString("dd-MMM-yyyy");
                     Msg += "</td>";
                     Msg += "</tr>";
                     Msg += "<tr>";
                     Msg += "<td>";
-                    Msg += "Contact No: " + WebUtility.HtmlEncode(wa[5]);
+                    Msg += "Contact No: " + WebUtility.HtmlEncode(fields[5]);
                     Msg += "</td>";
                     Msg += "</tr>";
                 }

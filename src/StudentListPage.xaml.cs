@@ -26,21 +26,21 @@ namespace MySchoolApp
 			{
 				HttpResponseMessage response = await client.GetAsync(uri);
 				response.EnsureSuccessStatusCode();
-				byte[] content3 = response.Content.ReadAsByteArrayAsync().Result;
-				string conent = Encoding.UTF8.GetString(content3, 0, content3.Length);
-				conent = conent.Substring(1);
-				conent = conent.Substring(0, conent.Length - 5);
-				string[] s = { "+##+" };
-				string[] s2 = { "-!!-" };
-				string[] rawContent = conent.Split(s, StringSplitOptions.None);
-				StudentInformation[] studentinformation = new StudentInformation[rawContent.Length];
-				lblMessage.Text = rawContent.Length + " records";
-				for (int i = 0; i < rawContent.Length; i++)
+				byte[] bytes = response.Content.ReadAsByteArrayAsync().Result;
+				string content = Encoding.UTF8.GetString(bytes, 0, bytes.Length);
+				content = content.Substring(1);
+				content = content.Substring(0, content.Length - 5);
+				string[] recordSeparator = { "+##+" };
+				string[] fieldSeparator = { "-!!-" };
+				string[] records = content.Split(recordSeparator, StringSplitOptions.None);
+				StudentInformation[] students = new StudentInformation[records.Length];
+				lblMessage.Text = records.Length + " records";
+				for (int i = 0; i < records.Length; i++)
 				{
 					try
 					{
-						string[] childraw = rawContent[i].Split(s2, StringSplitOptions.None);
-						studentinformation[i] = new StudentInformation(childraw[0], childraw[1], childraw[2], childraw[3]);
+						string[] fields = records[i].Split(fieldSeparator, StringSplitOptions.None);
+						students[i] = new StudentInformation(fields[0], fields[1], fields[2], fields[3]);
 					}
 					catch (Exception)
 					{
@@ -48,7 +48,7 @@ namespace MySchoolApp
 					}
 				}									
 
-				lstOrgList.ItemsSource = studentinformation;
+				lstOrgList.ItemsSource = students;
 			}
 			catch (Exception)
 			{

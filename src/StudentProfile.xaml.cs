@@ -34,9 +34,9 @@ namespace MySchoolApp
 
                 response.EnsureSuccessStatusCode();
 
-                var byteVariable = response.Content.ReadAsByteArrayAsync().Result;
+                var bytes = response.Content.ReadAsByteArrayAsync().Result;
 
-                var strRecords = System.Text.Encoding.UTF8.GetString(byteVariable);
+                var strRecords = System.Text.Encoding.UTF8.GetString(bytes);
 
                 // The body is expected to be one quoted string: the first character and the last
                 // five are dropped before splitting. A body shorter than five characters after
@@ -47,26 +47,26 @@ namespace MySchoolApp
                 // Fields by index: 0 id, 1 name, 2 class, 3 father, 4 address, 5 telephone, 6
                 // mother, 7 birth date. Mother is printed before address, so display order differs
                 // from field order.
-                string[] lineRecords = strRecords.Split(new[] { "-!!-" }, StringSplitOptions.None);
-                string gg = "";
+                string[] fields = strRecords.Split(new[] { "-!!-" }, StringSplitOptions.None);
+                string rows = "";
                 // A missing field or an unparsable date stops the rows here, but the rows built so
                 // far are still rendered with the header.
                 try
                 {
                     // The id is escaped for the URL path first, then HTML-encoded for the
                     // attribute value.
-                    gg += "<tr><td style='text-align:center;'><img style='border-radius:50%;' src='http://school-site.example/students/"+ System.Net.WebUtility.HtmlEncode(Uri.EscapeDataString(lineRecords[0].Trim())) + ".jpg' /></td></tr>";
-                    gg += "<tr><td>Id No: " + System.Net.WebUtility.HtmlEncode(lineRecords[0]) + "</td></tr>";
-                    gg += "<tr><td>Name: " + System.Net.WebUtility.HtmlEncode(lineRecords[1]) + "</td></tr>";
-                    gg += "<tr><td>Class: " + System.Net.WebUtility.HtmlEncode(lineRecords[2]) + "</td></tr>";
-                    gg += "<tr><td>Father: " + System.Net.WebUtility.HtmlEncode(lineRecords[3]) + "</td></tr>";
-                    gg += "<tr><td>Mother: " + System.Net.WebUtility.HtmlEncode(lineRecords[6]) + "</td></tr>";
-                    gg += "<tr><td>Address: " + System.Net.WebUtility.HtmlEncode(lineRecords[4]) + "</td></tr>";
+                    rows += "<tr><td style='text-align:center;'><img style='border-radius:50%;' src='http://school-site.example/students/"+ System.Net.WebUtility.HtmlEncode(Uri.EscapeDataString(fields[0].Trim())) + ".jpg' /></td></tr>";
+                    rows += "<tr><td>Id No: " + System.Net.WebUtility.HtmlEncode(fields[0]) + "</td></tr>";
+                    rows += "<tr><td>Name: " + System.Net.WebUtility.HtmlEncode(fields[1]) + "</td></tr>";
+                    rows += "<tr><td>Class: " + System.Net.WebUtility.HtmlEncode(fields[2]) + "</td></tr>";
+                    rows += "<tr><td>Father: " + System.Net.WebUtility.HtmlEncode(fields[3]) + "</td></tr>";
+                    rows += "<tr><td>Mother: " + System.Net.WebUtility.HtmlEncode(fields[6]) + "</td></tr>";
+                    rows += "<tr><td>Address: " + System.Net.WebUtility.HtmlEncode(fields[4]) + "</td></tr>";
                     // For example, "2010-03-07" becomes "07-Mar-2010"; parsing reads it the same in any
                     // device culture.
-                    gg += "<tr><td>Date of Birth: " + DateTime.Parse(lineRecords[7], System.Globalization.CultureInfo.InvariantCulture).ToString("dd-MMM-yyyy") + "</td></tr>";
+                    rows += "<tr><td>Date of Birth: " + DateTime.Parse(fields[7], System.Globalization.CultureInfo.InvariantCulture).ToString("dd-MMM-yyyy") + "</td></tr>";
 
-                    lblTelephoneNo.Text = lineRecords[5];
+                    lblTelephoneNo.Text = fields[5];
                 }
                 catch (Exception)
                 {
@@ -79,7 +79,7 @@ namespace MySchoolApp
                 str.Append("<table width='100%' height='20%' Border='1px solid white'>");
                 str.Append("<tr><td style='background-color:#cb1433; color:white; font-weight:bold; text-align:center; padding-top:5px; padding-bottom:5px;'>" + "Profile" + "</td></tr>");
                 
-                str.Append(gg);
+                str.Append(rows);
 
                 str.Append("</table></body></html>");
                 htmlSource.Html = str.ToString();

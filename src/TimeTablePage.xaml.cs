@@ -44,18 +44,18 @@ namespace MySchoolApp
 
                 String[] delim = { "+##+" };
                 String[] delim1 = { "-!!-" };
-                String[] wa = result.Split(delim, StringSplitOptions.None);
-                Boolean hs = false;
-                Boolean blk = false;
-                String Msg = "<tr><td colspan='"+ wa[0].Split(delim1, StringSplitOptions.None).Length + "' style='background-color:#cb1433; color:white; font-weight:bold; text-align:center; padding-top:5px; padding-bottom:5px;'>Class Time Table for "+WebUtility.HtmlEncode(gClass)+"</td></tr>";
+                String[] records = result.Split(delim, StringSplitOptions.None);
+                Boolean headerShown = false;
+                Boolean firstRowShown = false;
+                String Msg = "<tr><td colspan='"+ records[0].Split(delim1, StringSplitOptions.None).Length + "' style='background-color:#cb1433; color:white; font-weight:bold; text-align:center; padding-top:5px; padding-bottom:5px;'>Class Time Table for "+WebUtility.HtmlEncode(gClass)+"</td></tr>";
 
-                for (int ix = 0; ix < wa.Length; ix++)
+                for (int ix = 0; ix < records.Length; ix++)
                 {
                     try
                     {
-                        String[] data = wa[ix].Split(delim1, StringSplitOptions.None);
+                        String[] data = records[ix].Split(delim1, StringSplitOptions.None);
 
-                        if (hs == false)
+                        if (headerShown == false)
                         {
                             Msg += "<tr>";
                             if (data.Length == 11)
@@ -284,12 +284,12 @@ namespace MySchoolApp
                                 Msg += "</td>";
                             }
                             Msg += "</tr>";
-                            hs = true;
+                            headerShown = true;
                         }
 
                         Msg += "<tr>";
                         for (int j = 0; j < data.Length; j++) {
-                            if (blk == false)
+                            if (firstRowShown == false)
                             {
                                 Msg += "<td style='background-color:#fed2da;'>" + WebUtility.HtmlEncode(data[j]) + "</td>";
                             }
@@ -302,9 +302,9 @@ namespace MySchoolApp
                             }
                         }
                         Msg +="</tr>";
-                        if (blk == false)
+                        if (firstRowShown == false)
                         {
-                            blk = true;
+                            firstRowShown = true;
                         }
                     }
                     catch (Exception)
