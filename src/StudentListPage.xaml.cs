@@ -48,7 +48,7 @@ namespace MySchoolApp
 					}
 				}									
 
-				lstOrgList.ItemsSource = students;
+				lstStudents.ItemsSource = students;
 			}
 			catch (Exception)
 			{
