@@ -46,7 +46,7 @@ namespace MySchoolApp
             try
             {
                 HttpResponseMessage response = await client.GetAsync(uri);
-                response.EnsureSuccessStatusCode();   //Throw if not a sucess code
+                response.EnsureSuccessStatusCode();   //Throw if not a success code
                 // Blocks on the read with .Result rather than awaiting it.
                 var bytes = response.Content.ReadAsByteArrayAsync().Result;
                 var content = Encoding.UTF8.GetString(bytes, 0, bytes.Length);

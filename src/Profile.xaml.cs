@@ -25,7 +25,7 @@ namespace MySchoolApp
             Get(url);
         }
 
-        // Get reques.
+        // Get request.
         public async void Get(String uri)
         {
             try

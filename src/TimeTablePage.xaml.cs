@@ -28,7 +28,7 @@ namespace MySchoolApp
             Get(url);
         }
 
-        // Get reques.
+        // Get request.
         public async void Get(String uri)
         {
             try
